@@ -13,7 +13,7 @@ namespace UnityEngine
 	  public static void Destroy(GameObject gameObject)
 	  {
 	    GameObject.scene.Remove(gameObject);
-	    foreach (MonoBehaviour component in gameObject.components.ToArray())
+	    foreach (MonoBehaviour component in gameObject.components)
 	      GameObject.Call(component, "OnDisable", null);
 	  }
 	}
@@ -56,7 +56,7 @@ namespace UnityEngine
 	  public void SendMessage(string methodName, object value = null)
 	  {
 	    bool received = false;
-	    foreach (MonoBehaviour component in components.ToArray())
+	    foreach (MonoBehaviour component in components)
 	      received |= Call(component, methodName, value);
 	    if (!received)
 	      Debug.LogError("SendMessage " + methodName + " has no receiver!");
