@@ -68,8 +68,7 @@ public class VungleAdListener : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Fires the completion signal for every view, whether or not isCompletedView is true, and no
-	/// watched time is checked.
+	/// Fires the completion signal only when isCompletedView is true; no watched time is checked.
 	/// </summary>
 	void OnAdViewed(float watchedSeconds, float videoDurationSeconds, bool isCompletedView)
 	{
@@ -84,6 +83,8 @@ public class VungleAdListener : MonoBehaviour {
 	  }
 
 	  // Generate Event
+		if (!isCompletedView)
+			return;
 		
 		GameObject watchvidbutt = GameObject.Find("WatchVideoButton");
 	

@@ -123,14 +123,16 @@ public class ListenerTests : IDisposable {
 	}
 
 	[Fact]
-	public void AdViewedCompletesFirstReceiverFoundOnly()
+	public void CompletedAdViewCompletesFirstReceiverFoundOnly()
 	{
 	  string[] receivers = { "WatchVideoButton", "GameResults", "CoachRewardBox" };
 	  foreach (string name in receivers)
 	    Add<Receiver>(name);
+	  VungleAdAgent.OnAdViewed(3f, 30f, false);
+	  Assert.Empty(Sent());
 	  foreach (string name in receivers)
 	  {
-	    VungleAdAgent.OnAdViewed(3f, 30f, false);
+	    VungleAdAgent.OnAdViewed(30f, 30f, true);
 	    Assert.Equal(new[] { name + " <- AdComplete()" }, Sent());
 	    GameObject.Destroy(GameObject.Find(name));
 	  }
